@@ -71,9 +71,11 @@ public class LineArc : MonoBehaviour
 
         lineRend.SetPosition(0, start.position);
 
-        for (int i = 0; i < lineRend.numPositions + 1; i++)
+        for (int i = 1; i < lineRend.numPositions - 1; i++)
         {
-
+            ax = (float)i / (lineRend.numPositions - 1);
+            ay = lineCurve.Evaluate(ax);
+            lineRend.SetPosition(i, Vector3.Lerp(start.position, end.position, ax) + new Vector3(0, ay, 0));
         }
 
         lineRend.SetPosition(lineRend.numPositions-1, end.position);
