@@ -34,9 +34,8 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform))
-                    for (Type type = from.GetType(); type != typeof(Component); type = type.BaseType)
-                        foreach (FieldInfo field in Fields(type))
-                            field.SetValue(pair.Value, Remap(field.GetValue(from), map));
+                    foreach (FieldInfo field in Fields(from.GetType(), typeof(Component)))
+                        field.SetValue(pair.Value, Remap(field.GetValue(from), map));
             return copy;
         }
 
@@ -59,10 +58,13 @@ namespace UnityEngine
             value is UnityEvent unityEvent ? unityEvent.Clone(map)
             : value is Object obj && map.TryGetValue(obj, out Object mapped) ? mapped : value;
 
-        /// <summary>The serialized fields a type declares: all but the engine's own [NonSerialized] state.</summary>
-        internal static IEnumerable<FieldInfo> Fields(Type type) =>
+        /// <summary>
+        /// The serialized fields of a type and of its bases below upTo, the type's own first: all but
+        /// the engine's own [NonSerialized] state.
+        /// </summary>
+        internal static IEnumerable<FieldInfo> Fields(Type type, Type upTo) => type == upTo ? Enumerable.Empty<FieldInfo>() :
             type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .Where(field => !field.IsDefined(typeof(NonSerializedAttribute)));
+                .Where(field => !field.IsDefined(typeof(NonSerializedAttribute))).Concat(Fields(type.BaseType, upTo));
     }
 
     public class GameObject : Object
@@ -160,9 +162,8 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject
         {
             T instance = Activator.CreateInstance<T>();
-            for (Type type = typeof(T); type != typeof(ScriptableObject); type = type.BaseType)
-                foreach (FieldInfo field in Fields(type).Where(f => f.FieldType == typeof(string) && f.GetValue(instance) == null))
-                    field.SetValue(instance, "");
+            foreach (FieldInfo field in Fields(typeof(T), typeof(ScriptableObject)).Where(f => f.FieldType == typeof(string) && f.GetValue(instance) == null))
+                field.SetValue(instance, "");
             return instance;
         }
     }
