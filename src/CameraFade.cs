@@ -15,7 +15,8 @@ public class CameraFade : MonoBehaviour
 
     private void OnGUI()
     {
-        alpha += fadeDir * fadeSpeed * Time.deltaTime;  
+        if (Event.current.type == EventType.Repaint)
+            alpha += fadeDir * fadeSpeed * Time.deltaTime;  
 		alpha = Mathf.Clamp01(alpha); 
 		
 		

@@ -34,6 +34,7 @@ public class LineArc : MonoBehaviour
         float angle = 20f;
 
         int count = segments + 1;
+        lineRend.numPositions = count;
         
         Vector3 temp = end.position - start.position;
         temp = end.InverseTransformDirection(temp);
@@ -41,15 +42,15 @@ public class LineArc : MonoBehaviour
         // frame.
         angle = Mathf.Atan2(temp.y, temp.x) * Mathf.Rad2Deg;
 
-        z = start.position.z;
+        z = transform.InverseTransformPoint(start.position).z;
 
 
-        lineRend.SetPosition(0, start.position);
+        lineRend.SetPosition(0, transform.InverseTransformPoint(start.position));
         for (int i = 1; i < count - 1; i++)
         {
-            // Sine feeds x and cosine feeds y, so an angle of 0 lands at (0, radius.y).
-            x = Mathf.Sin(Mathf.Deg2Rad * angle) * radius.x;
-            y = Mathf.Cos(Mathf.Deg2Rad * angle) * radius.y;
+            // Cosine feeds x and sine feeds y, as the angle is measured from the x axis.
+            x = Mathf.Cos(Mathf.Deg2Rad * angle) * radius.x;
+            y = Mathf.Sin(Mathf.Deg2Rad * angle) * radius.y;
 
             lineRend.SetPosition(i, new Vector3(x, y, z));
 
@@ -57,7 +58,7 @@ public class LineArc : MonoBehaviour
             // that is 45 degrees per step, giving three interior points.
             angle += (arcAngle / segments);
         }
-        lineRend.SetPosition(segments, end.position);
+        lineRend.SetPosition(segments, transform.InverseTransformPoint(end.position));
 
     }
 
@@ -69,16 +70,16 @@ public class LineArc : MonoBehaviour
 
         lineRend.numPositions = lineCurve.keys.Length + 1;
 
-        lineRend.SetPosition(0, start.position);
+        lineRend.SetPosition(0, transform.InverseTransformPoint(start.position));
 
         for (int i = 1; i < lineRend.numPositions - 1; i++)
         {
             ax = (float)i / (lineRend.numPositions - 1);
             ay = lineCurve.Evaluate(ax);
-            lineRend.SetPosition(i, Vector3.Lerp(start.position, end.position, ax) + new Vector3(0, ay, 0));
+            lineRend.SetPosition(i, transform.InverseTransformPoint(Vector3.Lerp(start.position, end.position, ax) + new Vector3(0, ay, 0)));
         }
 
-        lineRend.SetPosition(lineRend.numPositions-1, end.position);
+        lineRend.SetPosition(lineRend.numPositions-1, transform.InverseTransformPoint(end.position));
     }
 
     // Update is called once per frame

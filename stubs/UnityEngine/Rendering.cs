@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): nothing is rendered. Materials, line renderers,
 // textures, the skybox, the GUI, the cursor and the screen keep the values the scripts give them, and
-// the animator keeps its state and parameters.
+// the animator keeps its state and parameters. OnGUI runs for a Layout and a Repaint event each frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -46,6 +46,15 @@ namespace UnityEngine
         public static Color color = Color.white;
         public static int depth;
         public static void DrawTexture(Rect position, Texture2D image) { }
+    }
+
+    public enum EventType { Layout, Repaint }
+
+    /// <summary>The GUI event that OnGUI is called for: a Layout and a Repaint each frame.</summary>
+    public class Event
+    {
+        public static Event current;
+        public EventType type;
     }
 
     public enum CursorMode { ForceSoftware }

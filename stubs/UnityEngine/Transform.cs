@@ -46,6 +46,8 @@ namespace UnityEngine
             newParent?.children.Add(this);
         }
 
+        public Vector3 InverseTransformPoint(Vector3 point) => InverseTransformDirection(point - position);
+
         public Vector3 InverseTransformDirection(Vector3 direction) => N.Vector3.Transform(direction, N.Quaternion.Inverse(rotation));
 
         public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);

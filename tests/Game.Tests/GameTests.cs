@@ -205,12 +205,12 @@ public class GameTests
     {
         OpenComputer();
         LineRenderer line = Find<LineRenderer>("Arc");
-        Engine.Click("Draw arc");
-        Assert.Equal(5, line.numPositions);
-        Assert.Equal("(0, 5, 0)", line.GetPosition(1).ToString());
-        Assert.Equal("(10, 0, 0)", line.GetPosition(4).ToString());
+        line.transform.position = new Vector3(2, 0, 3);
         Engine.Click("Curve arc");
         Assert.Equal(new[] { "(0, 0, 0)", "(3.33, 1.33, 0)", "(6.67, 1.33, 0)", "(10, 0, 0)" }, Enumerable.Range(0, line.numPositions).Select(i => line.GetPosition(i).ToString()));
+        Engine.Click("Draw arc");
+        Assert.Equal(5, line.numPositions);
+        Assert.Equal(new[] { "(0, 0, 0)", "(5, 0, 0)", "(10, 0, 0)" }, new[] { 0, 1, 4 }.Select(i => line.GetPosition(i).ToString()));
     }
 
     [Fact]
