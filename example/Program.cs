@@ -82,7 +82,7 @@ public static class Scenes
         Node("Node1", path, 20);
         Node("Node2", path, 8);
 
-        SecirutyCamera securityCamera = Make("SecurityCamera", null, new Vector3(0, 3, 0)).AddComponent<SecirutyCamera>();
+        SecurityCamera securityCamera = Make("SecurityCamera", null, new Vector3(0, 3, 0)).AddComponent<SecurityCamera>();
         securityCamera.person = personRoot;
         Make("Camera", securityCamera.transform).AddComponent<Camera>();
 

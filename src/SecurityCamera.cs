@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public class SecirutyCamera : MonoBehaviour
+public class SecurityCamera : MonoBehaviour
 {
     public Transform person;
     Camera cam;
