@@ -24,7 +24,7 @@ public class Player : MonoBehaviour
     bool exitMenu = false;
     public Texture2D cursorText;
 
-    float maxEfficieny = 5f;
+    float maxEfficiency = 5f;
     float efficiencyRating = 5f;
     float efficiencyThreshold = 300f; // Amount of time passed before efficiency begins to drop
     float efficiencyTimer = 0;
@@ -76,7 +76,7 @@ public class Player : MonoBehaviour
             float extraTime = efficiencyTimer - efficiencyThreshold;
             // At 350.7 seconds, for example, the extra time floors to 50 and the rating becomes 5
             // - 0.5 = 4.5. It has no lower bound and goes below zero after 800 seconds.
-            efficiencyRating = maxEfficieny - (Mathf.Floor(extraTime) * 0.01f);
+            efficiencyRating = maxEfficiency - (Mathf.Floor(extraTime) * 0.01f);
         }
     }
 
