@@ -147,7 +147,7 @@ public class Player : MonoBehaviour
             case PlayerState.Normal:
                 // Mouse look runs only in Normal, so the view freezes in menus and during the
                 // cutscene.
-                CameraControl2(); 
+                CameraControl(); 
                 break;
             default:
                 break;
@@ -197,7 +197,7 @@ public class Player : MonoBehaviour
         Cursor.visible = true;
     }
 
-    void CameraControl2()
+    void CameraControl()
     {
         Vector2 mouseDir = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
 
