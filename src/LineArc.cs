@@ -66,7 +66,6 @@ public class LineArc : MonoBehaviour
     {
         float ax;
         float ay;
-        float angle = 0;
 
         lineRend.numPositions = lineCurve.keys.Length + 1;
 
