@@ -1,5 +1,5 @@
-// One short test a job, through the start's own scene and the stand-in's frames and input, then the
-// rules the jobs rest on.
+// The game's parts, run through the start's own scene and the stand-in's frames and input, then the
+// rules they rest on.
 using System;
 using System.IO;
 using System.Linq;
